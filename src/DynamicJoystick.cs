@@ -1,0 +1,48 @@
+using UnityEngine;
+using UnityEngine.EventSystems;
+
+
+
+public class DynamicJoystick : Joystick
+{
+    [SerializeField] private float moveThreshold = 1;
+
+    /// <summary>
+    /// Negative values are stored as positive, so the overshoot test in HandleInput keeps its
+    /// meaning.
+    /// </summary>
+    public float MoveThreshold { get { return moveThreshold; } set { moveThreshold = Mathf.Abs(value); } }
+
+    protected override void Start()
+    {
+        // Reassigning through the property normalises a negative value set in the Inspector.
+        MoveThreshold = moveThreshold;
+        base.Start();
+        background.gameObject.SetActive(false);
+    }
+
+    public override void OnPointerDown(PointerEventData eventData)
+    {
+        background.anchoredPosition = ScreenPointToAnchoredPosition(eventData.position);
+        background.gameObject.SetActive(true);
+        base.OnPointerDown(eventData);
+    }
+
+    public override void OnPointerUp(PointerEventData eventData)
+    {
+        background.gameObject.SetActive(false);
+        base.OnPointerUp(eventData);
+    }
+
+    protected override void HandleInput(float magnitude, Vector2 normalised, Vector2 radius, Camera cam)
+    {
+        // Past the threshold the background slides after the finger by the overshoot; e.g.
+        // magnitude 1.5 with threshold 1 moves it half a radius.
+        if (magnitude > moveThreshold)
+        {
+            Vector2 difference = normalised * (magnitude - moveThreshold) * radius;
+            background.anchoredPosition += difference;
+        }
+        base.HandleInput(magnitude, normalised, radius, cam);
+    }
+}

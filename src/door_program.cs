@@ -1,0 +1,141 @@
+using System;
+using UnityEngine;
+
+[Serializable]
+public class door_program : MonoBehaviour
+{
+	public bool open;
+
+	public bool move;
+
+	public float open_rot;
+
+	public float close_rot;
+
+	public GameObject player;
+
+	public bool flag;
+
+	public bool ones;
+
+	public AudioClip SE_open;
+
+	public AudioClip SE_close;
+
+	/// <summary>
+	/// Door that swings 4 degrees a frame to open_rot after On, then back to close_rot once the
+	/// player is more than 1.8 units away.
+	/// </summary>
+	public virtual void Start()
+	{
+		this.open = false;
+		this.player = GameObject.FindGameObjectWithTag("Player");
+	}
+
+	public virtual void Update()
+	{
+        float newY = default(float);
+
+        if (!(this.flag))
+        {
+            return;
+        }
+        Vector3 eulerAngles = default(Vector3);
+        if (this.open)
+        {
+            if (!(this.move))
+            {
+                return;
+            }
+            // Each frame steps the yaw 4 degrees toward the target, so the stop test below must
+            // allow a margin of at least that size.
+            if (!(base.transform.eulerAngles.y < this.open_rot))
+            {
+                newY = base.transform.eulerAngles.y - 4f;
+                eulerAngles = base.transform.eulerAngles;
+                eulerAngles.y = newY;
+                base.transform.eulerAngles = eulerAngles;
+            }
+            else
+            {
+                float angle = base.transform.eulerAngles.y + 4f;
+                Vector3 eulerAngles2 = base.transform.eulerAngles;
+                eulerAngles2.y = angle;
+                base.transform.eulerAngles = eulerAngles2;
+            }
+            // Compares absolute values, so it stops once the yaw is within 1 degree below open_rot
+            // or at any point above it, then snaps exactly to open_rot.
+            if (Mathf.Sqrt(this.open_rot * this.open_rot) - Mathf.Sqrt(base.transform.eulerAngles.y * base.transform.eulerAngles.y) <= 1f)
+            {
+                this.move = false;
+                this.open = false;
+                float angle2 = this.open_rot;
+                Vector3 eulerAngles3 = base.transform.eulerAngles;
+                eulerAngles3.y = angle2;
+                base.transform.eulerAngles = eulerAngles3;
+                // A one-shot door stays open: flag is cleared here, so it never closes on its own.
+                if (this.ones)
+                {
+                    this.flag = false;
+                }
+            }
+            return;
+        }
+        // Closing starts only after the player steps beyond 1.8 units, measured flat in x and z,
+        // and the close sound plays once as the move begins.
+        if (!(this.GetDist() <= 1.8f) && !(this.move))
+        {
+            base.GetComponent<AudioSource>().PlayOneShot(this.SE_close);
+            this.move = true;
+        }
+        if (!(this.move))
+        {
+            return;
+        }
+        if (!(base.transform.eulerAngles.y < this.close_rot))
+        {
+            newY = base.transform.eulerAngles.y - 4f;
+            eulerAngles = base.transform.eulerAngles;
+            eulerAngles.y = newY;
+            base.transform.eulerAngles = eulerAngles;
+        }
+        else
+        {
+            float angle3 = base.transform.eulerAngles.y + 4f;
+            Vector3 eulerAngles4 = base.transform.eulerAngles;
+            eulerAngles4.y = angle3;
+            base.transform.eulerAngles = eulerAngles4;
+        }
+        // Signed difference: any yaw not more than 1 degree above close_rot stops the swing and
+        // snaps it to close_rot.
+        if (base.transform.eulerAngles.y - this.close_rot <= 1f)
+        {
+            this.move = false;
+            float angle4 = this.close_rot;
+            Vector3 eulerAngles5 = base.transform.eulerAngles;
+            eulerAngles5.y = angle4;
+            base.transform.eulerAngles = eulerAngles5;
+            this.flag = false;
+        }
+	}
+
+	/// <summary>
+	/// Opening restarts the door even mid-close, because move and open are both set here.
+	/// </summary>
+	public virtual void On()
+	{
+		this.open = true;
+		this.move = true;
+		this.flag = true;
+		base.GetComponent<AudioSource>().PlayOneShot(this.SE_open);
+	}
+
+	public virtual float GetDist()
+	{
+		return Mathf.Sqrt((base.transform.position.x - this.player.transform.position.x) * (base.transform.position.x - this.player.transform.position.x) + (base.transform.position.z - this.player.transform.position.z) * (base.transform.position.z - this.player.transform.position.z));
+	}
+
+	public virtual void Main()
+	{
+	}
+}

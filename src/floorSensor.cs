@@ -1,0 +1,24 @@
+using System;
+using UnityEngine;
+
+[Serializable]
+public class floorSensor : MonoBehaviour
+{
+	public GameObject player;
+
+	/// <summary>
+	/// Tells the player only when the touched collider's tag differs from the stored floorType, so
+	/// COL is not sent every frame.
+	/// </summary>
+	public virtual void OnCollisionStay(Collision col)
+	{
+		if (((playerControl)this.player.gameObject.GetComponent(typeof(playerControl))).floorType != col.collider.tag)
+		{
+			this.player.gameObject.SendMessage("COL", col.collider.tag);
+		}
+	}
+
+	public virtual void Main()
+	{
+	}
+}
