@@ -42,9 +42,9 @@ public class gameOver : MonoBehaviour
 		{
 			this.time = 0f;
 			// Each frame of the strip is a quarter of the texture; the offset cycles 0, 0.25, 0.5
-			// and resets before reaching 0.75, so only three of the rows are shown.
+			// and 0.75, so all four rows are shown.
 			this.TexCoordPos += 0.25f;
-			if (this.TexCoordPos >= 0.75f)
+			if (this.TexCoordPos >= 1f)
 			{
 				this.TexCoordPos = 0f;
 			}

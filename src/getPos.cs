@@ -139,17 +139,13 @@ public class getPos : MonoBehaviour
 					{
 						this.moji.fontSize = this.SW / 32;
 					}
-					// These poses show the next cast line for pauseTime seconds; CastNum stops at
-					// 5, the last index of castList.
+					// These poses show the current cast line for pauseTime seconds; CastNum moves on
+					// when the pause ends and stops at 5, the last index of castList.
 					if (this.Num == 2f || this.Num == 4f || this.Num == 6f || this.Num == 8f || this.Num == 10f || this.Num == 13f)
 					{
 						this.mode = 100;
 						base.transform.position = this.posList[(int)this.Num - 1];
 						base.transform.rotation = this.rotList[(int)this.Num - 1];
-						if (this.CastNum < 5)
-						{
-							this.CastNum++;
-						}
 						return;
 					}
 					if (this.Num == 14f)
@@ -196,6 +192,10 @@ public class getPos : MonoBehaviour
 			{
 				this.mode = 0;
 				this.Mtimer = 0f;
+				if (this.CastNum < 5)
+				{
+					this.CastNum++;
+				}
 			}
 		}
 		// In mode 1 Num is a pixel offset, so this also holds during the whole roll.

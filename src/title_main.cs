@@ -327,8 +327,8 @@ public class Title_main : MonoBehaviour {
 		}
 		if(mode == 4){
 			GUI.DrawTexture(new Rect(0, 0, this.SW, this.SH), Pictures);
-			// Shows the zero-based index, so the first picture reads "No,0".
-			GUI.Label(new Rect(this.SW/10, 0, this.SW/10, this.SH/20), "No,"+selectNum, moji);
+			// Shows the picture's own number, so the first picture reads "No,1".
+			GUI.Label(new Rect(this.SW/10, 0, this.SW/10, this.SH/20), "No,"+(selectNum+1), moji);
 
 			if(returnKey){
 				GUI.DrawTexture(new Rect(0, 0, this.SW/10, this.SH/20), selectTex);
