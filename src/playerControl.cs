@@ -308,9 +308,8 @@ public class playerControl : MonoBehaviour {
                 GetComponent<AudioSource>().PlayOneShot(SE_door_plug1,0.4f);
             break;
             case "SE_door_locker":
-                // The locker door plays the SE_door1 clip at a lower volume; SE_door_locker is
-                // never played here.
-                GetComponent<AudioSource>().PlayOneShot(SE_door1,0.6f);
+                // The locker door plays its own clip at a lower volume.
+                GetComponent<AudioSource>().PlayOneShot(SE_door_locker,0.6f);
             break;
 
             default :break;

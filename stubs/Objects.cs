@@ -8,7 +8,8 @@ namespace UnityEngine
 {
     public class Object
     {
-        public string name;
+        string objectName;
+        public virtual string name { get { return objectName; } set { objectName = value; } }
 
         public static void Destroy(Object obj)
         {
@@ -118,6 +119,7 @@ namespace UnityEngine
     public class Component : Object
     {
         public GameObject gameObject;
+        public override string name { get { return gameObject.name; } set { gameObject.name = value; } }
         public Transform transform { get { return gameObject.transform; } }
         public string tag { get { return gameObject.tag; } }
         public T GetComponent<T>() { return gameObject.GetComponent<T>(); }
