@@ -24,7 +24,7 @@ public class waterAnim : MonoBehaviour {
 	/// </summary>
 	public virtual void  JpgAnimation (){
 		if (cnt >= 8) {
-			if(num > 47){
+			if(num > 48){
 				num = 1;
 			}
 

@@ -107,7 +107,9 @@ public static class Program
             Engine.Print("no object " + name);
             return;
         }
-        Engine.Print(g.name + " at " + g.transform.position + " turned " + g.transform.eulerAngles + " active " + g.activeSelf);
+        RectTransform r = g.transform as RectTransform;
+        Engine.Print(g.name + " at " + (r != null ? r.anchoredPosition + " size " + r.sizeDelta : g.transform.position + " turned " + g.transform.eulerAngles)
+            + " active " + g.activeSelf);
         foreach (Component c in g.components)
         {
             if (c is Transform || c is Collider) continue;

@@ -240,8 +240,8 @@ public static class Scenes
         JoystickPlayerExample example = Add<JoystickPlayerExample>(ball);
         example.rb = ball.AddComponent<Rigidbody>();
         example.speed = 10;
-        example.variableJoystick = Stick<VariableJoystick>("VariableJoystick", 0, 341);
-        Stick<FloatingJoystick>("FloatingJoystick", 341, 342);
-        Stick<DynamicJoystick>("DynamicJoystick", 683, 341);
+        example.variableJoystick = Stick<VariableJoystick>("VariableJoystick", 0, 340);
+        Stick<FloatingJoystick>("FloatingJoystick", 340, 344);
+        Stick<DynamicJoystick>("DynamicJoystick", 684, 340);
     }
 }
