@@ -61,7 +61,7 @@ public class AI_yoshie : MonoBehaviour
 		player = GameObject.FindGameObjectWithTag("Player");
 		old_pos = transform.position;
 		RPOS = new Vector3[4];
-		// Random.Range with ints excludes 3, so RPOS[3] is only chosen by the activation loop.
+		// Random.Range with ints excludes its maximum, so Range(0, 4) picks among all four points.
 		RPOS[0] = new Vector3(6.9f, 2.8f, -13.7f);
 		RPOS[1] = new Vector3(2.8f, 3.5f, 42f);
 		RPOS[2] = new Vector3(-44.8f, 1.7f, 44.8f);
@@ -113,7 +113,7 @@ public class AI_yoshie : MonoBehaviour
 			// Falling below y -24 teleports back to a respawn point.
 			if (!(transform.position.y >= -24f))
 			{
-				transform.position = RPOS[UnityEngine.Random.Range(0, 3)];
+				transform.position = RPOS[UnityEngine.Random.Range(0, 4)];
 			}
 		}
 		else
@@ -166,7 +166,7 @@ public class AI_yoshie : MonoBehaviour
 		// before relocating.
 		if (!(T < 5f))
 		{
-			transform.position = RPOS[UnityEngine.Random.Range(0, 3)];
+			transform.position = RPOS[UnityEngine.Random.Range(0, 4)];
 			T = 0f;
 		}
 	}

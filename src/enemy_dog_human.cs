@@ -150,9 +150,6 @@ public class enemy_dog_human : MonoBehaviour
 			if (this.mode == 2)
 			{
 				base.transform.Rotate(0f, this.Rot, 0f);
-				// RMtimer gains two frame times per spinning frame, since it was already advanced
-				// above, so the spin ends in about half of rand.
-				this.RMtimer += Time.deltaTime;
 				if (!this.CheckRayHit())
 				{
 					this.mode = 1;

@@ -23,6 +23,7 @@ public static class Program
         // The title writes this key before the stage is ever reached.
         if (scene != "title" && !PlayerPrefs.HasKey("OMAKE")) PlayerPrefs.SetString("OMAKE", "0000000000000");
         Application.LoadLevel(scene);
+        Engine.Frame();
     }
 
     static Vector2 At(string[] w)

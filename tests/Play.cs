@@ -18,7 +18,6 @@ public class Play
         UnityEngine.Random.InitState(1);
         playerControl.pause = false;
         Program.Begin(scene);
-        Program.Do("wait 1");
     }
 
     // Runs the commands and returns what they printed.
