@@ -112,13 +112,12 @@ namespace UnityEngine
                 }
         }
 
-        // Calls the named method on every script of the object; false when none has it.
-        public static bool Call(GameObject g, string method, object value, bool disabledToo)
+        // Calls the named method on every script of the object, enabled or not; false when none has it.
+        internal static bool Call(GameObject g, string method, object value)
         {
             bool found = false;
             foreach (Component c in g.components.ToArray())
-                if (c is MonoBehaviour && (disabledToo || ((MonoBehaviour)c).enabled))
-                    found |= Invoke((MonoBehaviour)c, method, value);
+                if (c is MonoBehaviour) found |= Invoke((MonoBehaviour)c, method, value);
             return found;
         }
 

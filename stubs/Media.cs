@@ -51,7 +51,6 @@ namespace UnityEngine
     {
         public AudioClip clip;
         public bool loop;
-        public bool isPlaying;
         public float volume = 1;
         public float pitch = 1;
 
@@ -59,11 +58,10 @@ namespace UnityEngine
 
         public void Play()
         {
-            isPlaying = true;
             Engine.Print("sound " + gameObject.name + ": " + Name(clip));
         }
 
-        public void Stop() { isPlaying = false; }
+        public void Stop() { }
 
         public void PlayOneShot(AudioClip clip) { PlayOneShot(clip, 1); }
 

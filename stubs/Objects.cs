@@ -111,7 +111,7 @@ namespace UnityEngine
 
         public void SendMessage(string methodName, object value)
         {
-            if (!Engine.Call(this, methodName, value, true))
+            if (!Engine.Call(this, methodName, value))
                 Engine.Print("SendMessage " + methodName + " has no receiver!");
         }
     }

@@ -36,19 +36,17 @@ namespace UnityEngine
         }
     }
 
-    public enum ForceMode { Force, Acceleration, Impulse, VelocityChange }
+    public enum ForceMode { VelocityChange }
 
     public class Rigidbody : Component
     {
         public Vector3 velocity;
         public bool useGravity = true;
-        public float mass = 1;
 
+        // The only mode the scripts use: the force is added to the velocity as it is.
         public void AddForce(Vector3 force, ForceMode mode)
         {
-            if (mode == ForceMode.VelocityChange) velocity = velocity + force;
-            else if (mode == ForceMode.Impulse) velocity = velocity + force / mass;
-            else velocity = velocity + force / (mode == ForceMode.Force ? mass : 1) * Time.fixedDeltaTime;
+            velocity = velocity + force;
         }
     }
 
@@ -122,7 +120,7 @@ namespace UnityEngine
             }
             if (floor != null) p1.y += top - me.Min(p1).y;
             me.transform.position = p1;
-            if (floor != null) Engine.Call(me.gameObject, "OnCollisionStay", new Collision { collider = floor }, true);
+            if (floor != null) Engine.Call(me.gameObject, "OnCollisionStay", new Collision { collider = floor });
             Triggers(me, all);
             return floor != null;
         }
@@ -140,14 +138,14 @@ namespace UnityEngine
             foreach (Collider c in now)
                 if (!was.Contains(c))
                 {
-                    Engine.Call(me.gameObject, "OnTriggerEnter", c, true);
-                    Engine.Call(c.gameObject, "OnTriggerEnter", me, true);
+                    Engine.Call(me.gameObject, "OnTriggerEnter", c);
+                    Engine.Call(c.gameObject, "OnTriggerEnter", me);
                 }
             foreach (Collider c in was)
                 if (!now.Contains(c) && all.Contains(c))
                 {
-                    Engine.Call(me.gameObject, "OnTriggerExit", c, true);
-                    Engine.Call(c.gameObject, "OnTriggerExit", me, true);
+                    Engine.Call(me.gameObject, "OnTriggerExit", c);
+                    Engine.Call(c.gameObject, "OnTriggerExit", me);
                 }
         }
 
