@@ -175,6 +175,12 @@ public class EnemyTests
         Assert.True(tonnel.RMflag);
         tonnel.transform.position = new Vector3(0, -12, 0.7f);
         Assert.Contains("load GameOver", p.Do("wait 1"));
+        p = new Play("stage");
+        p.Do("send enemy_tonnel On", "wait 301");
+        p.Get<enemy_tonnel>("enemy_tonnel").timer = 179.99f;
+        p.Do("wait 2");
+        Assert.Null(p["enemy_tonnel"]);
+        Assert.False(p.Get<playerControl>("Player").tonnelFlag);
     }
 
     [Fact]
