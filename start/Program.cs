@@ -116,6 +116,7 @@ public static class Program
             if (c is Transform || c is Collider) continue;
             string s = "  " + c.GetType().Name + ":";
             if (c is Behaviour) s += " enabled=" + ((Behaviour)c).enabled;
+            if (c is AudioSource) s += " volume=" + Text(((AudioSource)c).volume);
             if (c is Joystick) s += " Horizontal=" + Text(((Joystick)c).Horizontal) + " Vertical=" + Text(((Joystick)c).Vertical);
             foreach (FieldInfo f in c.GetType().GetFields(BindingFlags.Public | BindingFlags.Instance | BindingFlags.Static))
                 if (f.DeclaringType != typeof(Component) && f.DeclaringType != typeof(UnityEngine.Object) && f.DeclaringType != typeof(Behaviour)

@@ -97,7 +97,7 @@ public static class Scenes
 
         GameObject camera = Obj("PlayerCam", 0, -11.2f, 0, "MainCamera");
         Add<Camera>(camera);
-        Add<Light>(Obj("PL", 0, -11.2f, 0));
+        Add<Light>(Obj("PL", 0, -11.2f, 0)).transform.parent = camera.transform;
         FixedJoystick stick = Stick<FixedJoystick>("FixedJoystick", 0, 512);
 
         GameObject player = Obj("Player", 0, -12, 0, "Player");
@@ -112,6 +112,7 @@ public static class Scenes
         control.joystick = stick;
         control.faceFlag = control.manFlag = control.oniFlag = control.tonnelFlag = control.dogHumanFlag = true;
         Add<floorSensor>(player).player = player;
+        camera.transform.parent = player.transform;
         Add<MobileFPSController>(player).cameraTransform = camera.transform;
 
         // Items and their pick-up triggers, in a row east of the start.
@@ -160,6 +161,7 @@ public static class Scenes
         yoshida.item = battery;
         Body(yoshida.gameObject);
         GameObject san = Obj("yoshida_san", -47.5f, -12, -26.4f);
+        san.transform.parent = yoshida.transform;
         Audio(san);
         Add<Animation>(san);
         Add<yoshida_animation>(san);
@@ -225,6 +227,7 @@ public static class Scenes
         ride.spotLight.AddComponent<Light>().enabled = false;
         ride.mater = Obj("mater", 24, 1, 12);
         Add<Camera>(Obj("bike_cam", 24, 2, 9)).enabled = false;
+        foreach (string child in new[] { "lamp", "spotLight", "mater", "bike_cam" }) GameObject.Find(child).transform.parent = bike.transform;
         ride.joystick = stick;
         Audio(bike, "engine").loop = true;
         bike.SetActive(false);

@@ -90,7 +90,7 @@ namespace UnityEngine
             Broadcast("OnGUI");
             foreach (Object o in destroyed)
             {
-                if (o is GameObject) objects.Remove((GameObject)o);
+                if (o is GameObject) objects.RemoveAll(g => g.transform.IsChildOf(((GameObject)o).transform));
                 else if (o is Component) ((Component)o).gameObject.components.Remove((Component)o);
             }
             destroyed.Clear();

@@ -51,8 +51,10 @@ namespace UnityEngine
     {
         public AudioClip clip;
         public bool loop;
-        public float volume = 1;
+        float level = 1;
         public float pitch = 1;
+
+        public float volume { get { return level; } set { level = Mathf.Clamp(value, 0, 1); } }
 
         static string Name(AudioClip c) { return c == null ? "none" : c.name; }
 

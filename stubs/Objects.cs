@@ -1,5 +1,6 @@
 // Stand-in for the Unity engine's objects (UnityEngine): GameObject, its components and
-// transforms, kept plain. No parenting: local values are the world values.
+// transforms, kept plain. A child keeps its local place relative to its parent; without a parent,
+// local values are the world values.
 using System;
 using System.Collections.Generic;
 using System.Reflection;
@@ -139,22 +140,48 @@ namespace UnityEngine
 
     public class Transform : Component
     {
-        public Vector3 position;
+        public Vector3 localPosition;
         public Vector3 localScale = new Vector3(1, 1, 1);
-        Quaternion rot = Quaternion.identity;
+        Quaternion localRot = Quaternion.identity;
+        Transform parentTransform;
 
-        public Quaternion rotation { get { return rot; } set { rot = value.Normalized(); } }
-        public Quaternion localRotation { get { return rotation; } set { rotation = value; } }
-        public Vector3 eulerAngles { get { return rot.eulerAngles; } set { rot = Quaternion.Euler(value.x, value.y, value.z); } }
-        public Vector3 localEulerAngles { get { return eulerAngles; } set { eulerAngles = value; } }
-        public Vector3 forward { get { return rot * Vector3.forward; } }
-        public Vector3 right { get { return rot * Vector3.right; } }
+        // Set by the scene builder; the child keeps its world place, as Unity's setter does.
+        public Transform parent
+        {
+            get { return parentTransform; }
+            set
+            {
+                Vector3 p = position;
+                Quaternion r = rotation;
+                parentTransform = value;
+                position = p;
+                rotation = r;
+            }
+        }
 
-        public void Rotate(float x, float y, float z) { rotation = rot * Quaternion.Euler(x, y, z); }
-        public void Translate(Vector3 v) { position = position + rot * v; }
+        public Vector3 position
+        {
+            get { return parent == null ? localPosition : parent.TransformPoint(localPosition); }
+            set { localPosition = parent == null ? value : Quaternion.Inverse(parent.rotation) * (value - parent.position); }
+        }
+        public Quaternion rotation
+        {
+            get { return parent == null ? localRot : parent.rotation * localRot; }
+            set { localRotation = parent == null ? value : Quaternion.Inverse(parent.rotation) * value; }
+        }
+        public Quaternion localRotation { get { return localRot; } set { localRot = value.Normalized(); } }
+        public Vector3 eulerAngles { get { return rotation.eulerAngles; } set { rotation = Quaternion.Euler(value.x, value.y, value.z); } }
+        public Vector3 localEulerAngles { get { return localRot.eulerAngles; } set { localRotation = Quaternion.Euler(value.x, value.y, value.z); } }
+        public Vector3 forward { get { return rotation * Vector3.forward; } }
+        public Vector3 right { get { return rotation * Vector3.right; } }
+
+        internal bool IsChildOf(Transform t) { return this == t || parent != null && parent.IsChildOf(t); }
+
+        public void Rotate(float x, float y, float z) { localRotation = localRot * Quaternion.Euler(x, y, z); }
+        public void Translate(Vector3 v) { position = position + rotation * v; }
         public void Translate(float x, float y, float z) { Translate(new Vector3(x, y, z)); }
-        public Vector3 TransformDirection(Vector3 v) { return rot * v; }
-        public Vector3 TransformPoint(Vector3 v) { return position + rot * v; }
+        public Vector3 TransformDirection(Vector3 v) { return rotation * v; }
+        public Vector3 TransformPoint(Vector3 v) { return position + rotation * v; }
 
         public void LookAt(Vector3 point)
         {

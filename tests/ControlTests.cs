@@ -30,6 +30,7 @@ public class ControlTests
         Transform player = p["Player"].transform, cam = p["PlayerCam"].transform;
         p.Do("touch 800 400", "wait 1", "drag 860 400", "wait 1");
         Assert.Equal(3, player.eulerAngles.y, 2);
+        Assert.Equal(3, cam.eulerAngles.y, 2);
         p.Do("drag 860 100", "wait 1", "drag 860 -3000", "wait 1", "lift");
         Assert.Equal(270, cam.eulerAngles.x, 2);
         p.Do("wait 1", "mouse 800 400", "wait 1", "button down", "mouse 900 400", "wait 1", "button up");

@@ -214,9 +214,11 @@ public class EnemyTests
         p.Do("wait 240");
         Assert.Equal(3, yoshida.mode);
         Assert.Equal("yoshida_rei", p.Get<Animation>("yoshida_san").playing);
+        Assert.Equal(yoshida.transform.position.z, p["yoshida_san"].transform.position.z);
         Assert.NotNull(p["yoshida"]);
         p.Do("wait 300");
         Assert.Null(p["yoshida"]);
+        Assert.Null(p["yoshida_san"]);
         GameObject battery = p["item_battery(Clone)"];
         p["Player"].transform.position = battery.transform.position + new Vector3(0, 0, 2);
         Assert.Contains("SE_get_battery", p.Do("axis Vertical -1", "wait 40"));

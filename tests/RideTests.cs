@@ -33,6 +33,7 @@ public class RideTests
         Assert.Contains("label \"AキーとDキーで操作", p.Do("look"));
         Assert.DoesNotContain("load clear", p.Do("wait 1200"));
         Assert.True(bike.clear);
+        Assert.Equal(p["bike"].transform.position.z - 3, p["bike_cam"].transform.position.z, 0);
         float tilt = p["bike_cam"].transform.eulerAngles.x;
         Assert.Contains("load clear", p.Do("wait 360"));
         Assert.NotEqual(0, tilt);

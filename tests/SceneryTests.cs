@@ -46,9 +46,9 @@ public class SceneryTests
     {
         Play p = new Play("stage");
         Assert.Equal(225, p["billboard"].transform.eulerAngles.y, 2);
-        p["PlayerCam"].transform.position = new Vector3(5, -11, 10);
-        p.Do("wait 1");
-        Assert.Equal(0, p["billboard"].transform.eulerAngles.y, 2);
+        p.Do("axis Vertical 1", "wait 300", "axis Vertical 0");
+        Assert.Equal(15, p["PlayerCam"].transform.position.z, 1);
+        Assert.Equal(333.43f, p["billboard"].transform.eulerAngles.y, 1);
     }
 
     [Fact]

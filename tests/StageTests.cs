@@ -117,6 +117,7 @@ public class StageTests
         player.position = new Vector3(0, -12, -55);
         p.Do("axis Vertical -1", "wait 60", "axis Vertical 1", "wait 60", "axis Vertical 0");
         Assert.Equal(0, control.Smode);
+        Assert.Equal(1, music.volume);
         p.Do("axis Vertical -1", "wait 80");
         Assert.Equal(1, control.Smode);
         Assert.Equal((68 + player.position.z) / 11, music.volume, 1);
