@@ -280,10 +280,10 @@ public class AI_yoshie : MonoBehaviour
 		else
 		{
 			RaycastHit hitInfo = default(RaycastHit);
-			Physics.Raycast(ray, out hitInfo, num);
+			bool hit = Physics.Raycast(ray, out hitInfo, num);
 			// True when the first hit lies at least 1 unit short of the player, meaning the view
-			// is blocked.
-			result = num - Mathf.Sqrt((mx - hitInfo.point.x) * (mx - hitInfo.point.x) + (my - hitInfo.point.z) * (my - hitInfo.point.z)) >= 1f;
+			// is blocked; with no hit the view is clear.
+			result = hit && num - Mathf.Sqrt((mx - hitInfo.point.x) * (mx - hitInfo.point.x) + (my - hitInfo.point.z) * (my - hitInfo.point.z)) >= 1f;
 		}
 		return result;
 	}

@@ -106,9 +106,9 @@ public class door_program : MonoBehaviour
             eulerAngles4.y = angle3;
             base.transform.eulerAngles = eulerAngles4;
         }
-        // Signed difference: any yaw not more than 1 degree above close_rot stops the swing and
-        // snaps it to close_rot.
-        if (base.transform.eulerAngles.y - this.close_rot <= 1f)
+        // Signed difference, taken the short way round: any yaw not more than 1 degree above
+        // close_rot stops the swing and snaps it to close_rot, also when it wraps past zero.
+        if (Mathf.DeltaAngle(this.close_rot, base.transform.eulerAngles.y) <= 1f)
         {
             this.move = false;
             float angle4 = this.close_rot;

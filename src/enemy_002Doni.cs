@@ -178,12 +178,11 @@ public class enemy_002Doni : MonoBehaviour
 		{
 			RaycastHit raycastHit;
             raycastHit = default(RaycastHit);
-            Physics.Raycast(ray, out raycastHit, dist);
+            bool rayHit = Physics.Raycast(ray, out raycastHit, dist);
 			int blocked;
-			// If the ray hits nothing the hit point stays zero, so the result is measured from the
-			// world origin; visibility means the hit lies within 1 unit of the player's flat
-			// distance.
-			if ((double)(dist - Mathf.Sqrt((mx - raycastHit.point.x) * (mx - raycastHit.point.x) + (my - raycastHit.point.z) * (my - raycastHit.point.z))) < 1.0)
+			// Visibility means the ray hits nothing or the hit lies within 1 unit of the player's
+			// flat distance.
+			if (!rayHit || (double)(dist - Mathf.Sqrt((mx - raycastHit.point.x) * (mx - raycastHit.point.x) + (my - raycastHit.point.z) * (my - raycastHit.point.z))) < 1.0)
 			{
 				blocked = 0;
 			}

@@ -122,6 +122,14 @@ public class enemy_dog_human : MonoBehaviour
 		{
 			this.Look();
 			this.cnt = 0;
+			// Regaining sight also ends a spin search, so it runs again at 3.7.
+			if (this.mode == 2)
+			{
+				this.mode = 1;
+				base.GetComponent<Animation>().Play("dash");
+				this.speed = 3.7f;
+				this.RMtimer = 0f;
+			}
 			// The find sound plays once per sighting; find is cleared whenever sight is lost, so
 			// the next sighting plays it again.
 			if (!(this.find))
@@ -285,11 +293,11 @@ public class enemy_dog_human : MonoBehaviour
             UnityEngine.Application.LoadLevel("GameOver");
         }
         RaycastHit raycastHit = default(RaycastHit);
-		Physics.Raycast(ray, out raycastHit, dist);
+		bool hit = Physics.Raycast(ray, out raycastHit, dist);
 		int result;
-		// Sight is granted when the hit point lies within 0.6 of the player's flat distance, a
-		// tighter margin than enemy_002Doni uses.
-		if ((double)(dist - Mathf.Sqrt((this.mx - raycastHit.point.x) * (this.mx - raycastHit.point.x) + (this.my - raycastHit.point.z) * (this.my - raycastHit.point.z))) < 0.6)
+		// Sight is granted when the ray hits nothing or the hit point lies within 0.6 of the
+		// player's flat distance, a tighter margin than enemy_002Doni uses.
+		if (!hit || (double)(dist - Mathf.Sqrt((this.mx - raycastHit.point.x) * (this.mx - raycastHit.point.x) + (this.my - raycastHit.point.z) * (this.my - raycastHit.point.z))) < 0.6)
 		{
 			result = 0;
 		}

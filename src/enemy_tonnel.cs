@@ -282,12 +282,11 @@ public class enemy_tonnel : MonoBehaviour
 		else
 		{
 			RaycastHit raycastHit = default(RaycastHit);
-			// With no hit, raycastHit.point stays at the origin, so the result depends on how far
-			// the creature is from the world origin.
-			UnityEngine.Physics.Raycast(ray, out raycastHit, num);
+			bool hit = UnityEngine.Physics.Raycast(ray, out raycastHit, num);
 			int num2;
-			// Blocked when the first hit is at least 1 unit short of the player.
-			if (num - Mathf.Sqrt((this.mx - raycastHit.point.x) * (this.mx - raycastHit.point.x) + (this.my - raycastHit.point.z) * (this.my - raycastHit.point.z)) >= 1f)
+			// Blocked when the first hit is at least 1 unit short of the player; with no hit
+			// the line is clear.
+			if (hit && num - Mathf.Sqrt((this.mx - raycastHit.point.x) * (this.mx - raycastHit.point.x) + (this.my - raycastHit.point.z) * (this.my - raycastHit.point.z)) >= 1f)
 			{
 				num2 = 1;
 			}

@@ -198,8 +198,8 @@ public class getPos : MonoBehaviour
 				}
 			}
 		}
-		// In mode 1 Num is a pixel offset, so this also holds during the whole roll.
-		if (this.Num > 3f)
+		// In mode 1 Num is a pixel offset that falls below 3, so the roll is checked by mode.
+		if (this.Num > 3f || this.mode == 1)
 		{
 			this.skip = true;
 			if (Input.GetKeyDown(KeyCode.G))

@@ -142,6 +142,8 @@ namespace UnityEngine
         public static float Atan(float f) { return (float)Math.Atan(f); }
         public static float Abs(float f) { return Math.Abs(f); }
         public static float Clamp(float value, float min, float max) { return value < min ? min : value > max ? max : value; }
+        // target - current, the short way round: -180..180 degrees.
+        public static float DeltaAngle(float current, float target) { return ((target - current) % 360 + 540) % 360 - 180; }
     }
 
     public static class Random

@@ -108,7 +108,7 @@ public class EnemyTests
         Assert.Contains("sound enemy_dog_human: SE_find", dash);
         Assert.Equal("dash", p.Get<Animation>("enemy_dog_human").playing);
         Assert.True(p.Get<AudioSource>("enemy_dog_human").loop);
-        Wall(12, -15, 20, 1);
+        GameObject wall = Wall(12, -15, 20, 1);
         dog.RMtimer = 25.9f;
         p.Do("wait 10");
         Assert.Equal(2, dog.mode);
@@ -120,6 +120,13 @@ public class EnemyTests
             frames++;
         }
         Assert.InRange(frames, dog.rand * 60 - 6, dog.rand * 60 + 3);
+        Assert.Equal(3.7f, dog.speed);
+        dog.RMtimer = 25.9f;
+        p.Do("wait 10");
+        Assert.Equal(2, dog.mode);
+        Object.Destroy(wall);
+        p.Do("wait 2");
+        Assert.Equal(1, dog.mode);
         Assert.Equal(3.7f, dog.speed);
         p["Player"].transform.position = dog.transform.position + new Vector3(1.2f, 0, 0);
         Assert.Contains("load GameOver", p.Do("wait 2"));
@@ -164,6 +171,11 @@ public class EnemyTests
         Assert.Equal("enemy_tonnel_walk", p.Get<Animation>("enemy_tonnel").playing);
         Assert.True(tonnel.flag);
         p.Do("wait 120");
+        tonnel.transform.position = new Vector3(0, -12, 2);
+        tonnel.transform.eulerAngles = Vector3.zero;
+        p["Player"].transform.position = new Vector3(3, -8, 2);
+        p.Do("wait 1");
+        Assert.Equal(3, tonnel.transform.eulerAngles.y, 0);
         tonnel.transform.position = new Vector3(0, -12, 10);
         tonnel.transform.eulerAngles = new Vector3(0, 180, 0);
         p["Player"].transform.position = new Vector3(0, -12, 0);

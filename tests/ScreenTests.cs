@@ -80,5 +80,7 @@ public class ScreenTests
         p = new Play("ending");
         Assert.DoesNotContain("load title", p.Do("key G"));
         Assert.Contains("load title", p.Do("wait 800", "key G"));
+        p = new Play("ending");
+        Assert.Contains("load title", p.Do("wait 4400", "key G"));
     }
 }

@@ -202,5 +202,12 @@ public class StageTests
         p.Do("send door On", "wait 60");
         Assert.Equal(180, door.eulerAngles.y, 1);
         Assert.False(p.Get<door_program>("door").flag);
+        door_program program = p.Get<door_program>("door");
+        program.ones = false;
+        program.open_rot = 90;
+        program.close_rot = 0;
+        p.Do("send door On", "wait 60");
+        Assert.Equal(0, Mathf.DeltaAngle(0, door.eulerAngles.y), 1);
+        Assert.False(program.flag);
     }
 }
