@@ -303,8 +303,4 @@ public class AI_yoshie : MonoBehaviour
 		}
 		return result;
 	}
-
-	public virtual void Main()
-	{
-	}
 }

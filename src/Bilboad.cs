@@ -16,8 +16,4 @@ public class Bilboad : MonoBehaviour
 		// Turns to face the camera object every frame.
 		transform.LookAt(cam.transform.position);
 	}
-
-	public virtual void Main()
-	{
-	}
 }

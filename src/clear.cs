@@ -59,8 +59,4 @@ public class clear : MonoBehaviour
 		GUI.DrawTexture(new Rect(0f, 0f, 1024f, 768f), BG);
 		GUI.Label(new Rect(300f, 680f, 500f, 40f), text[cnt], moji);
 	}
-
-	public virtual void Main()
-	{
-	}
 }

@@ -419,8 +419,4 @@ public class culling : MonoBehaviour
 			}
 		}
 	}
-
-	public virtual void Main()
-	{
-	}
 }

@@ -46,8 +46,4 @@ public class culling_checker : MonoBehaviour
 	{
 		return Vector3.Distance(this.pos, this.Player.transform.position);
 	}
-
-	public virtual void Main()
-	{
-	}
 }

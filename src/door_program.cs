@@ -134,8 +134,4 @@ public class door_program : MonoBehaviour
 	{
 		return Mathf.Sqrt((base.transform.position.x - this.player.transform.position.x) * (base.transform.position.x - this.player.transform.position.x) + (base.transform.position.z - this.player.transform.position.z) * (base.transform.position.z - this.player.transform.position.z));
 	}
-
-	public virtual void Main()
-	{
-	}
 }

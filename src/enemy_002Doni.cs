@@ -203,8 +203,4 @@ public class enemy_002Doni : MonoBehaviour
 		}
 		return result != 0;
 	}
-
-	public virtual void Main()
-	{
-	}
 }

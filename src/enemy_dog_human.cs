@@ -307,8 +307,4 @@ public class enemy_dog_human : MonoBehaviour
 		}
 		return result != 0;
 	}
-
-	public virtual void Main()
-	{
-	}
 }

@@ -51,12 +51,4 @@ public class enemy_man : MonoBehaviour
 	{
 		this.flag = f;
 	}
-
-	public virtual void Main()
-	{
-	}
-
-	public enemy_man()
-	{
-    }
 }

@@ -331,8 +331,4 @@ public class enemy_tonnel : MonoBehaviour
 			}
 		}
 	}
-
-	public virtual void Main()
-	{
-	}
 }

@@ -55,8 +55,4 @@ public class event_tonnel : MonoBehaviour
 			}
 		}
 	}
-
-	public virtual void Main()
-	{
-	}
 }

@@ -17,8 +17,4 @@ public class floorSensor : MonoBehaviour
 			this.player.gameObject.SendMessage("COL", col.collider.tag);
 		}
 	}
-
-	public virtual void Main()
-	{
-	}
 }

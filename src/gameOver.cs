@@ -70,8 +70,4 @@ public class gameOver : MonoBehaviour
 		// Width 40% of screen, centred, height half the width so it matches a 4:1 strip row.
 		GUI.DrawTextureWithTexCoords(new Rect((float)(this.SW / 2) - (float)this.SW * 0.2f, (float)this.SH * 0.6f, (float)this.SW * 0.4f, (float)this.SW * 0.2f), this.gameOverTex, new Rect(0f, this.TexCoordPos, 1f, 0.25f));
 	}
-
-	public virtual void Main()
-	{
-	}
 }

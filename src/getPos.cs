@@ -262,8 +262,4 @@ public class getPos : MonoBehaviour
 			GUI.DrawTexture(new Rect((float)(this.SW - this.SW / 4), (float)(this.SH - this.SW / 8), (float)(this.SW / 4), (float)(this.SW / 8)), this.skipTex);
 		}
 	}
-
-	public virtual void Main()
-	{
-	}
 }

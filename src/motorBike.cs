@@ -264,8 +264,4 @@ public class motorBike : MonoBehaviour
 			GUI.Label(new Rect((float)(this.SW / 80), (float)(this.SW / 80), (float)this.SW, (float)(this.SH / 10)), "AキーとDキーで操作 トンネルを抜け脱出せよ！\u3000 MOVE - Akey and Dkey. Go to tunnel to escape!!", this.moji);
 		}
 	}
-
-	public virtual void Main()
-	{
-	}
 }
