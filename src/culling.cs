@@ -241,7 +241,7 @@ public class culling : MonoBehaviour
             this.dist = Vector3.Distance(this.myPos, this.shrubA[i]);
             // At or beyond MAX_DIST the flag is only cleared; the instance itself is removed later
             // by searchInst, so the next approach spawns a fresh copy.
-            if (this.dist >= (float)this.MAX_DIST)
+            if (this.dist >= this.MAX_DIST)
             {
                 this.shrubA_flag[i] = false;
             }
@@ -249,79 +249,79 @@ public class culling : MonoBehaviour
             {
                 // Prefabs are spawned pitched 270 degrees with a random whole-degree yaw from 0 to
                 // 358, since the int overload of Random.Range excludes its top value.
-                UnityEngine.Object.Instantiate(this.inst_shrubA, this.shrubA[i], Quaternion.Euler(270f, (float)UnityEngine.Random.Range(0, 359), 0f));
+                UnityEngine.Object.Instantiate(this.inst_shrubA, this.shrubA[i], Quaternion.Euler(270f, UnityEngine.Random.Range(0, 359), 0f));
                 this.shrubA_flag[i] = true;
             }
         }
         for (int j = 0; j < this.cnt_shB; j++)
         {
             this.dist = Vector3.Distance(this.myPos, this.shrubB[j]);
-            if (this.dist >= (float)this.MAX_DIST)
+            if (this.dist >= this.MAX_DIST)
             {
                 this.shrubB_flag[j] = false;
             }
             else if (!(this.shrubB_flag[j]))
             {
-                UnityEngine.Object.Instantiate(this.inst_shrubB, this.shrubB[j], Quaternion.Euler(270f, (float)UnityEngine.Random.Range(0, 359), 0f));
+                UnityEngine.Object.Instantiate(this.inst_shrubB, this.shrubB[j], Quaternion.Euler(270f, UnityEngine.Random.Range(0, 359), 0f));
                 this.shrubB_flag[j] = true;
             }
         }
         for (int k = 0; k < this.cnt_shC; k++)
         {
             this.dist = Vector3.Distance(this.myPos, this.shrubC[k]);
-            if (this.dist >= (float)this.MAX_DIST)
+            if (this.dist >= this.MAX_DIST)
             {
                 this.shrubC_flag[k] = false;
             }
             else if (!(this.shrubC_flag[k]))
             {
-                UnityEngine.Object.Instantiate(this.inst_shrubC, this.shrubC[k], Quaternion.Euler(270f, (float)UnityEngine.Random.Range(0, 359), 0f));
+                UnityEngine.Object.Instantiate(this.inst_shrubC, this.shrubC[k], Quaternion.Euler(270f, UnityEngine.Random.Range(0, 359), 0f));
                 this.shrubC_flag[k] = true;
             }
         }
         for (int l = 0; l < this.cnt_shD; l++)
         {
             this.dist = Vector3.Distance(this.myPos, this.shrubD[l]);
-            if (this.dist >= (float)this.MAX_DIST)
+            if (this.dist >= this.MAX_DIST)
             {
                 this.shrubD_flag[l] = false;
             }
             else if (!(this.shrubD_flag[l]))
             {
-                UnityEngine.Object.Instantiate(this.inst_shrubD, this.shrubD[l], Quaternion.Euler(270f, (float)UnityEngine.Random.Range(0, 359), 0f));
+                UnityEngine.Object.Instantiate(this.inst_shrubD, this.shrubD[l], Quaternion.Euler(270f, UnityEngine.Random.Range(0, 359), 0f));
                 this.shrubD_flag[l] = true;
             }
         }
         for (int m = 0; m < this.cnt_shE; m++)
         {
             this.dist = Vector3.Distance(this.myPos, this.shrubE[m]);
-            if (this.dist >= (float)this.MAX_DIST)
+            if (this.dist >= this.MAX_DIST)
             {
                 this.shrubE_flag[m] = false;
             }
             else if (!(this.shrubE_flag[m]))
             {
-                UnityEngine.Object.Instantiate(this.inst_shrubE, this.shrubE[m], Quaternion.Euler(270f, (float)UnityEngine.Random.Range(0, 359), 0f));
+                UnityEngine.Object.Instantiate(this.inst_shrubE, this.shrubE[m], Quaternion.Euler(270f, UnityEngine.Random.Range(0, 359), 0f));
                 this.shrubE_flag[m] = true;
             }
         }
         for (int n = 0; n < this.cnt_shF; n++)
         {
             this.dist = Vector3.Distance(this.myPos, this.shrubF[n]);
-            if (this.dist >= (float)this.MAX_DIST)
+            if (this.dist >= this.MAX_DIST)
             {
                 this.shrubF_flag[n] = false;
             }
             else if (!(this.shrubF_flag[n]))
             {
-                UnityEngine.Object.Instantiate(this.inst_shrubF, this.shrubF[n], Quaternion.Euler(270f, (float)UnityEngine.Random.Range(0, 359), 0f));
+                UnityEngine.Object.Instantiate(this.inst_shrubF, this.shrubF[n], Quaternion.Euler(270f, UnityEngine.Random.Range(0, 359), 0f));
                 this.shrubF_flag[n] = true;
             }
         }
         for (int o = 0; o < this.cnt_BanA; o++)
         {
             this.dist = Vector3.Distance(this.myPos, this.BanA[o]);
-            if (this.dist >= (float)this.MAX_DIST)
+            if (this.dist >= this.MAX_DIST)
             {
                 this.BanA_flag[o] = false;
             }
@@ -334,7 +334,7 @@ public class culling : MonoBehaviour
         for (int p = 0; p < this.cnt_BanB; p++)
         {
             this.dist = Vector3.Distance(this.myPos, this.BanB[p]);
-            if (this.dist >= (float)this.MAX_DIST)
+            if (this.dist >= this.MAX_DIST)
             {
                 this.BanB_flag[p] = false;
             }
@@ -347,52 +347,52 @@ public class culling : MonoBehaviour
         for (int q = 0; q < this.cnt_BG_treeA; q++)
         {
             this.dist = Vector3.Distance(this.myPos, this.BG_treeA[q]);
-            if (this.dist >= (float)this.MAX_DIST)
+            if (this.dist >= this.MAX_DIST)
             {
                 this.BG_treeA_flag[q] = false;
             }
             else if (!(this.BG_treeA_flag[q]))
             {
-                UnityEngine.Object.Instantiate(this.inst_BG_treeA, this.BG_treeA[q], Quaternion.Euler(270f, (float)UnityEngine.Random.Range(0, 359), 0f));
+                UnityEngine.Object.Instantiate(this.inst_BG_treeA, this.BG_treeA[q], Quaternion.Euler(270f, UnityEngine.Random.Range(0, 359), 0f));
                 this.BG_treeA_flag[q] = true;
             }
         }
         for (int r = 0; r < this.cnt_BG_treeB; r++)
         {
             this.dist = Vector3.Distance(this.myPos, this.BG_treeB[r]);
-            if (this.dist >= (float)this.MAX_DIST)
+            if (this.dist >= this.MAX_DIST)
             {
                 this.BG_treeB_flag[r] = false;
             }
             else if (!(this.BG_treeB_flag[r]))
             {
-                UnityEngine.Object.Instantiate(this.inst_BG_treeB, this.BG_treeB[r], Quaternion.Euler(270f, (float)UnityEngine.Random.Range(0, 359), 0f));
+                UnityEngine.Object.Instantiate(this.inst_BG_treeB, this.BG_treeB[r], Quaternion.Euler(270f, UnityEngine.Random.Range(0, 359), 0f));
                 this.BG_treeB_flag[r] = true;
             }
         }
         for (int s = 0; s < this.cnt_susuki; s++)
         {
             this.dist = Vector3.Distance(this.myPos, this.susuki[s]);
-            if (this.dist >= (float)this.MAX_DIST)
+            if (this.dist >= this.MAX_DIST)
             {
                 this.susuki_flag[s] = false;
             }
             else if (!(this.susuki_flag[s]))
             {
-                UnityEngine.Object.Instantiate(this.inst_susuki, this.susuki[s], Quaternion.Euler(270f, (float)UnityEngine.Random.Range(0, 359), 0f));
+                UnityEngine.Object.Instantiate(this.inst_susuki, this.susuki[s], Quaternion.Euler(270f, UnityEngine.Random.Range(0, 359), 0f));
                 this.susuki_flag[s] = true;
             }
         }
         for (int t = 0; t < this.cnt_tree; t++)
         {
             this.dist = Vector3.Distance(this.myPos, this.tree[t]);
-            if (this.dist >= (float)this.MAX_DIST)
+            if (this.dist >= this.MAX_DIST)
             {
                 this.tree_flag[t] = false;
             }
             else if (!(this.tree_flag[t]))
             {
-                UnityEngine.Object.Instantiate(this.inst_tree, this.tree[t], Quaternion.Euler(270f, (float)UnityEngine.Random.Range(0, 359), 0f));
+                UnityEngine.Object.Instantiate(this.inst_tree, this.tree[t], Quaternion.Euler(270f, UnityEngine.Random.Range(0, 359), 0f));
                 this.tree_flag[t] = true;
             }
         }
@@ -413,7 +413,7 @@ public class culling : MonoBehaviour
 		GameObject[] objects = gameObjectsWithTag;
 		for (int length = objects.Length; index < length; index++)
 		{
-			if (!(Vector3.Distance(this.myPos, objects[index].transform.position) <= (float)this.MAX_DIST))
+			if (!(Vector3.Distance(this.myPos, objects[index].transform.position) <= this.MAX_DIST))
 			{
 				UnityEngine.Object.Destroy(objects[index]);
 			}

@@ -66,7 +66,7 @@ public class enemy_002Doni : MonoBehaviour
                 this.target.SendMessage("CheckEnemyFlag", "oni");
                 UnityEngine.Object.Destroy(base.gameObject);
             }
-            CharacterController characterController = (CharacterController)base.GetComponent(typeof(CharacterController));
+            CharacterController characterController = base.GetComponent<CharacterController>();
             // Forward velocity is only refreshed on the ground, while gravity accumulates 8 units
             // per second every frame.
             if (characterController.isGrounded)
@@ -182,7 +182,7 @@ public class enemy_002Doni : MonoBehaviour
 			int blocked;
 			// Visibility means the ray hits nothing or the hit lies within 1 unit of the player's
 			// flat distance.
-			if (!rayHit || (double)(dist - Mathf.Sqrt((mx - raycastHit.point.x) * (mx - raycastHit.point.x) + (my - raycastHit.point.z) * (my - raycastHit.point.z))) < 1.0)
+			if (!rayHit || dist - Mathf.Sqrt((mx - raycastHit.point.x) * (mx - raycastHit.point.x) + (my - raycastHit.point.z) * (my - raycastHit.point.z)) < 1.0)
 			{
 				blocked = 0;
 			}

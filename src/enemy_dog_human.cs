@@ -109,7 +109,7 @@ public class enemy_dog_human : MonoBehaviour
 			this.target.SendMessage("CheckEnemyFlag", "dogHuman");
 			UnityEngine.Object.Destroy(base.gameObject);
 		}
-		CharacterController characterController = (CharacterController)base.GetComponent(typeof(CharacterController));
+		CharacterController characterController = base.GetComponent<CharacterController>();
 		if (characterController.isGrounded)
 		{
 			// rot is never assigned here, so the sideways component stays at its default unless
@@ -263,7 +263,7 @@ public class enemy_dog_human : MonoBehaviour
 		// zeroed once below 0.01 degrees.
 		if (!hitFront)
 		{
-			if ((double)this.Rot2 <= -0.01 || (double)this.Rot2 >= 0.01)
+			if (this.Rot2 <= -0.01 || this.Rot2 >= 0.01)
 			{
                 this.Rot2 *= 0.8f;
 			}
@@ -297,7 +297,7 @@ public class enemy_dog_human : MonoBehaviour
 		int result;
 		// Sight is granted when the ray hits nothing or the hit point lies within 0.6 of the
 		// player's flat distance, a tighter margin than enemy_002Doni uses.
-		if (!hit || (double)(dist - Mathf.Sqrt((this.mx - raycastHit.point.x) * (this.mx - raycastHit.point.x) + (this.my - raycastHit.point.z) * (this.my - raycastHit.point.z))) < 0.6)
+		if (!hit || dist - Mathf.Sqrt((this.mx - raycastHit.point.x) * (this.mx - raycastHit.point.x) + (this.my - raycastHit.point.z) * (this.my - raycastHit.point.z)) < 0.6)
 		{
 			result = 0;
 		}

@@ -114,7 +114,7 @@ public class enemy_tonnel : MonoBehaviour
 			this.py = this.target.transform.position.z;
 			this.mx = base.transform.position.x;
 			this.my = base.transform.position.z;
-			CharacterController component = (CharacterController)base.GetComponent(typeof(CharacterController));
+			CharacterController component = base.GetComponent<CharacterController>();
 			// Forward speed is only refreshed on the ground; in the air the old horizontal motion
 			// is kept while gravity keeps adding.
 			if (component.isGrounded)

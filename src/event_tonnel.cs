@@ -25,9 +25,9 @@ public class event_tonnel : MonoBehaviour
 	public virtual void Start()
 	{
 		this.player = GameObject.FindGameObjectWithTag("Player");
-		this.mainCam = (Camera)GameObject.Find("PlayerCam").GetComponent(typeof(Camera));
-		this.eventCam = (Camera)GameObject.Find("event_cam_tonnel").GetComponent(typeof(Camera));
-		this.other = (playerControl)this.player.GetComponent(typeof(playerControl));
+		this.mainCam = GameObject.Find("PlayerCam").GetComponent<Camera>();
+		this.eventCam = GameObject.Find("event_cam_tonnel").GetComponent<Camera>();
+		this.other = this.player.GetComponent<playerControl>();
 	}
 
 	public virtual void Open()

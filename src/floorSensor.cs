@@ -12,9 +12,9 @@ public class floorSensor : MonoBehaviour
 	/// </summary>
 	public virtual void OnCollisionStay(Collision col)
 	{
-		if (((playerControl)this.player.gameObject.GetComponent(typeof(playerControl))).floorType != col.collider.tag)
+		if (this.player.GetComponent<playerControl>().floorType != col.collider.tag)
 		{
-			this.player.gameObject.SendMessage("COL", col.collider.tag);
+			this.player.SendMessage("COL", col.collider.tag);
 		}
 	}
 }

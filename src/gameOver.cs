@@ -68,6 +68,6 @@ public class gameOver : MonoBehaviour
 	public virtual void OnGUI()
 	{
 		// Width 40% of screen, centred, height half the width so it matches a 4:1 strip row.
-		GUI.DrawTextureWithTexCoords(new Rect((float)(this.SW / 2) - (float)this.SW * 0.2f, (float)this.SH * 0.6f, (float)this.SW * 0.4f, (float)this.SW * 0.2f), this.gameOverTex, new Rect(0f, this.TexCoordPos, 1f, 0.25f));
+		GUI.DrawTextureWithTexCoords(new Rect(this.SW / 2 - this.SW * 0.2f, this.SH * 0.6f, this.SW * 0.4f, this.SW * 0.2f), this.gameOverTex, new Rect(0f, this.TexCoordPos, 1f, 0.25f));
 	}
 }

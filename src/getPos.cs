@@ -153,7 +153,7 @@ public class getPos : MonoBehaviour
 						this.mode = 1;
 						// Num is reused as the y pixel offset of the roll, starting at the bottom
 						// edge of the screen.
-						this.Num = (float)this.SH;
+						this.Num = this.SH;
 						this.CastNum = 0;
 						this.timer = 0f;
 						return;
@@ -170,7 +170,7 @@ public class getPos : MonoBehaviour
 			// music fades and the title loads at 55 s.
 			if (this.timer < 47f)
 			{
-				this.Num -= (float)(this.SH / 20) * Time.deltaTime;
+				this.Num -= this.SH / 20 * Time.deltaTime;
 			}
 			else
 			{
@@ -247,19 +247,19 @@ public class getPos : MonoBehaviour
 	{
 		if (this.mode == 100)
 		{
-			GUI.Label(new Rect((float)(this.SW / 2 - 400), (float)(this.SH / 2), 800f, 80f), this.castList[this.CastNum], this.moji);
+			GUI.Label(new Rect(this.SW / 2 - 400, this.SH / 2, 800f, 80f), this.castList[this.CastNum], this.moji);
 		}
 		if (this.mode == 1)
 		{
 			for (int i = 0; i < 11; i++)
 			{
 				// Lines are spaced by a tenth of screen width.
-				GUI.Label(new Rect((float)(this.SW / 2 - 400), this.Num + (float)(i * (this.SW / 10)), 800f, 80f), this.telopList[i], this.moji);
+				GUI.Label(new Rect(this.SW / 2 - 400, this.Num + i * (this.SW / 10), 800f, 80f), this.telopList[i], this.moji);
 			}
 		}
 		if (this.skip)
 		{
-			GUI.DrawTexture(new Rect((float)(this.SW - this.SW / 4), (float)(this.SH - this.SW / 8), (float)(this.SW / 4), (float)(this.SW / 8)), this.skipTex);
+			GUI.DrawTexture(new Rect(this.SW - this.SW / 4, this.SH - this.SW / 8, this.SW / 4, this.SW / 8), this.skipTex);
 		}
 	}
 }

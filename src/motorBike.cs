@@ -58,10 +58,10 @@ public class motorBike : MonoBehaviour
 
 	public virtual void Start()
 	{
-		this.otherF = (ray_hit)this.front.GetComponent(typeof(ray_hit));
+		this.otherF = this.front.GetComponent<ray_hit>();
 		this.cam = GameObject.Find("bike_cam");
 		this.rot_speed = 0f;
-		this.audioComp = (AudioSource)base.gameObject.GetComponent(typeof(AudioSource));
+		this.audioComp = base.GetComponent<AudioSource>();
 		this.mode = 0;
 		this.SW = Screen.width;
 		this.SH = Screen.height;
@@ -252,7 +252,7 @@ public class motorBike : MonoBehaviour
 		base.transform.position = (vector = position3);
 		this.front.GetComponent<Rigidbody>().useGravity = true;
 		this.back.GetComponent<Rigidbody>().useGravity = true;
-		((ray_hit)this.front.GetComponent(typeof(ray_hit))).enabled = true;
+		this.front.GetComponent<ray_hit>().enabled = true;
 		GameObject.Find("bike_cam").GetComponent<Camera>().enabled = true;
 		base.GetComponent<AudioSource>().Play();
 	}
@@ -261,7 +261,7 @@ public class motorBike : MonoBehaviour
 	{
 		if (this.flag)
 		{
-			GUI.Label(new Rect((float)(this.SW / 80), (float)(this.SW / 80), (float)this.SW, (float)(this.SH / 10)), "AキーとDキーで操作 トンネルを抜け脱出せよ！\u3000 MOVE - Akey and Dkey. Go to tunnel to escape!!", this.moji);
+			GUI.Label(new Rect(this.SW / 80, this.SW / 80, this.SW, this.SH / 10), "AキーとDキーで操作 トンネルを抜け脱出せよ！\u3000 MOVE - Akey and Dkey. Go to tunnel to escape!!", this.moji);
 		}
 	}
 }

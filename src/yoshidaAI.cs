@@ -25,7 +25,7 @@ public class yoshidaAI : MonoBehaviour {
 	public virtual void  Start (){
 		armature = GameObject.Find ("yoshida_san");
 		player = GameObject.FindGameObjectWithTag("Player");
-		other = (yoshida_animation)armature.gameObject.GetComponent (typeof(yoshida_animation));
+		other = armature.GetComponent<yoshida_animation>();
 	}
 	
 	public virtual void  Update (){
@@ -50,7 +50,7 @@ public class yoshidaAI : MonoBehaviour {
 			Instantiate (item, this.transform.position, this.transform.localRotation);
 		}
 
-		CharacterController cc = (CharacterController)GetComponent (typeof(CharacterController));	
+		CharacterController cc = GetComponent<CharacterController>();	
 
 		// Forward speed is taken only on the ground; gravity at 8 units/s² builds while airborne.
 		if (cc.isGrounded) {
