@@ -73,12 +73,11 @@ public class Title_main : MonoBehaviour {
 
 		moji2.fontSize = SW/32;
 
-		string u8;
-		u8 = PlayerPrefs.GetString("OMAKE");
+		string omakeData = PlayerPrefs.GetString("OMAKE");
 		
 		// Any character other than '0' counts as unlocked.
 		for(int i=0; i<13; i++){
-			if(u8[i] == '0'){
+			if(omakeData[i] == '0'){
 				omakeFlag[i] = false;
 			}
 			else{

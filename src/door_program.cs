@@ -34,34 +34,30 @@ public class door_program : MonoBehaviour
 
 	public virtual void Update()
 	{
-        float newY = default(float);
-
-        if (!(this.flag))
+        if (!this.flag)
         {
             return;
         }
-        Vector3 eulerAngles = default(Vector3);
+        Vector3 eulerAngles;
         if (this.open)
         {
-            if (!(this.move))
+            if (!this.move)
             {
                 return;
             }
             // Each frame steps the yaw 4 degrees toward the target, so the stop test below must
             // allow a margin of at least that size.
-            if (!(base.transform.eulerAngles.y < this.open_rot))
+            if (base.transform.eulerAngles.y >= this.open_rot)
             {
-                newY = base.transform.eulerAngles.y - 4f;
                 eulerAngles = base.transform.eulerAngles;
-                eulerAngles.y = newY;
+                eulerAngles.y -= 4f;
                 base.transform.eulerAngles = eulerAngles;
             }
             else
             {
-                float angle = base.transform.eulerAngles.y + 4f;
-                Vector3 eulerAngles2 = base.transform.eulerAngles;
-                eulerAngles2.y = angle;
-                base.transform.eulerAngles = eulerAngles2;
+                eulerAngles = base.transform.eulerAngles;
+                eulerAngles.y += 4f;
+                base.transform.eulerAngles = eulerAngles;
             }
             // Compares absolute values, so it stops once the yaw is within 1 degree below open_rot
             // or at any point above it, then snaps exactly to open_rot.
@@ -69,10 +65,9 @@ public class door_program : MonoBehaviour
             {
                 this.move = false;
                 this.open = false;
-                float angle2 = this.open_rot;
-                Vector3 eulerAngles3 = base.transform.eulerAngles;
-                eulerAngles3.y = angle2;
-                base.transform.eulerAngles = eulerAngles3;
+                eulerAngles = base.transform.eulerAngles;
+                eulerAngles.y = this.open_rot;
+                base.transform.eulerAngles = eulerAngles;
                 // A one-shot door stays open: flag is cleared here, so it never closes on its own.
                 if (this.ones)
                 {
@@ -83,38 +78,35 @@ public class door_program : MonoBehaviour
         }
         // Closing starts only after the player steps beyond 1.8 units, measured flat in x and z,
         // and the close sound plays once as the move begins.
-        if (!(this.GetDist() <= 1.8f) && !(this.move))
+        if (this.GetDist() > 1.8f && !this.move)
         {
             base.GetComponent<AudioSource>().PlayOneShot(this.SE_close);
             this.move = true;
         }
-        if (!(this.move))
+        if (!this.move)
         {
             return;
         }
-        if (!(base.transform.eulerAngles.y < this.close_rot))
+        if (base.transform.eulerAngles.y >= this.close_rot)
         {
-            newY = base.transform.eulerAngles.y - 4f;
             eulerAngles = base.transform.eulerAngles;
-            eulerAngles.y = newY;
+            eulerAngles.y -= 4f;
             base.transform.eulerAngles = eulerAngles;
         }
         else
         {
-            float angle3 = base.transform.eulerAngles.y + 4f;
-            Vector3 eulerAngles4 = base.transform.eulerAngles;
-            eulerAngles4.y = angle3;
-            base.transform.eulerAngles = eulerAngles4;
+            eulerAngles = base.transform.eulerAngles;
+            eulerAngles.y += 4f;
+            base.transform.eulerAngles = eulerAngles;
         }
         // Signed difference, taken the short way round: any yaw not more than 1 degree above
         // close_rot stops the swing and snaps it to close_rot, also when it wraps past zero.
         if (Mathf.DeltaAngle(this.close_rot, base.transform.eulerAngles.y) <= 1f)
         {
             this.move = false;
-            float angle4 = this.close_rot;
-            Vector3 eulerAngles5 = base.transform.eulerAngles;
-            eulerAngles5.y = angle4;
-            base.transform.eulerAngles = eulerAngles5;
+            eulerAngles = base.transform.eulerAngles;
+            eulerAngles.y = this.close_rot;
+            base.transform.eulerAngles = eulerAngles;
             this.flag = false;
         }
 	}

@@ -215,19 +215,11 @@ public class getPos : MonoBehaviour
 	/// </summary>
 	public virtual void SetPositionSlerp(Vector3 to, float time)
 	{
-		float x = base.transform.position.x - (this.posList[(int)this.Num - 1].x - to.x) * (Time.deltaTime / time);
 		Vector3 position = base.transform.position;
-		position.x = x;
-		Vector3 vector;
-		base.transform.position = (vector = position);
-		float y = base.transform.position.y - (this.posList[(int)this.Num - 1].y - to.y) * (Time.deltaTime / time);
-		Vector3 position2 = base.transform.position;
-		position2.y = y;
-		base.transform.position = (vector = position2);
-		float z = base.transform.position.z - (this.posList[(int)this.Num - 1].z - to.z) * (Time.deltaTime / time);
-		Vector3 position3 = base.transform.position;
-		position3.z = z;
-		base.transform.position = (vector = position3);
+		position.x -= (this.posList[(int)this.Num - 1].x - to.x) * (Time.deltaTime / time);
+		position.y -= (this.posList[(int)this.Num - 1].y - to.y) * (Time.deltaTime / time);
+		position.z -= (this.posList[(int)this.Num - 1].z - to.z) * (Time.deltaTime / time);
+		base.transform.position = position;
 	}
 
 	/// <summary>

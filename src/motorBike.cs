@@ -133,52 +133,36 @@ public class motorBike : MonoBehaviour
 		// physics keeps each wheel's height.
 		this.wheel_distF = base.transform.TransformPoint(new Vector3(0f, 0f, 1.6f));
 		this.wheel_distB = base.transform.TransformPoint(new Vector3(0f, 0f, -1.2f));
-		float x = this.wheel_distF.x;
 		Vector3 position = this.front.transform.position;
-		position.x = x;
-		Vector3 vector;
-		this.front.transform.position = (vector = position);
-		float z = this.wheel_distF.z;
-		Vector3 position2 = this.front.transform.position;
-		position2.z = z;
-		this.front.transform.position = (vector = position2);
-		float x2 = this.wheel_distB.x;
-		Vector3 position3 = this.back.transform.position;
-		position3.x = x2;
-		this.back.transform.position = (vector = position3);
-		float z2 = this.wheel_distB.z;
-		Vector3 position4 = this.back.transform.position;
-		position4.z = z2;
-		this.back.transform.position = (vector = position4);
-		float y = base.transform.eulerAngles.y;
+		position.x = this.wheel_distF.x;
+		position.z = this.wheel_distF.z;
+		this.front.transform.position = position;
+		position = this.back.transform.position;
+		position.x = this.wheel_distB.x;
+		position.z = this.wheel_distB.z;
+		this.back.transform.position = position;
 		Vector3 eulerAngles = this.front.transform.eulerAngles;
-		eulerAngles.y = y;
-		this.front.transform.eulerAngles = (vector = eulerAngles);
-		float y2 = base.transform.eulerAngles.y;
-		Vector3 eulerAngles2 = this.back.transform.eulerAngles;
-		eulerAngles2.y = y2;
-		this.back.transform.eulerAngles = (vector = eulerAngles2);
+		eulerAngles.y = base.transform.eulerAngles.y;
+		this.front.transform.eulerAngles = eulerAngles;
+		eulerAngles = this.back.transform.eulerAngles;
+		eulerAngles.y = base.transform.eulerAngles.y;
+		this.back.transform.eulerAngles = eulerAngles;
 		// The body sits at the average wheel height and is pitched by their height difference over
 		// 1.924, so a 0.2 drop gives about 5.9 degrees.
-		float y3 = (this.front.transform.position.y + this.back.transform.position.y) / 2f;
-		Vector3 position5 = base.transform.position;
-		position5.y = y3;
-		base.transform.position = (vector = position5);
-		float num = 0f;
-		float num2 = 0f;
-		num2 = this.back.transform.position.y - this.front.transform.position.y;
-		num = 1.924f;
-		float x3 = Mathf.Atan(num2 / num) * 180f / 3.1415925f;
-		Vector3 eulerAngles3 = base.transform.eulerAngles;
-		eulerAngles3.x = x3;
-		base.transform.eulerAngles = (vector = eulerAngles3);
+		position = base.transform.position;
+		position.y = (this.front.transform.position.y + this.back.transform.position.y) / 2f;
+		base.transform.position = position;
+		float slope = this.back.transform.position.y - this.front.transform.position.y;
+		eulerAngles = base.transform.eulerAngles;
+		eulerAngles.x = Mathf.Atan(slope / 1.924f) * 180f / 3.1415925f;
+		base.transform.eulerAngles = eulerAngles;
 		if (!this.otherF.hitF && this.speed < 10f)
 		{
 			this.speed += 0.04f;
 		}
 		// Speed grows on downhill (back higher than front) and shrinks uphill.
-		this.speed += num2 * 0.02f;
-		base.transform.Translate(0f, 0f, (this.speed + num2 * 2f) * Time.deltaTime);
+		this.speed += slope * 0.02f;
+		base.transform.Translate(0f, 0f, (this.speed + slope * 2f) * Time.deltaTime);
 		// Steering rate ramps by 0.05 per step to within ±1.2 degrees, is blocked toward a side
 		// that is touching, and decays by 20% when the stick is centred.
 		if (this.joystick.Horizontal < 0f && !this.otherF.hitL && this.rot_speed > -1.2f)
@@ -197,11 +181,10 @@ public class motorBike : MonoBehaviour
 		this.audioComp.pitch = 0.5f + this.speed / 10f * 0.7f;
 		this.mater.transform.localEulerAngles = new Vector3(309.8f, 270f, 13f + this.speed / 10f * 150f);
 		base.transform.Rotate(0f, this.rot_speed, 0f);
-		float y4 = -this.rot_speed * 4f;
-		Vector3 eulerAngles4 = base.transform.eulerAngles;
+		eulerAngles = base.transform.eulerAngles;
 		// The bike leans opposite the turn, 4 degrees of roll per degree of turn rate.
-		eulerAngles4.z = y4;
-		base.transform.eulerAngles = (vector = eulerAngles4);
+		eulerAngles.z = -this.rot_speed * 4f;
+		base.transform.eulerAngles = eulerAngles;
 		if (this.otherF.hitF)
 		{
 			// A front hit at speed 6 or more crashes; the speed is replaced by the lamp intensity
@@ -237,19 +220,15 @@ public class motorBike : MonoBehaviour
 		this.flag = true;
 		this.lamp.GetComponent<Light>().enabled = true;
 		this.spotLight.GetComponent<Light>().enabled = true;
-		float y = 0.51f;
 		Vector3 position = this.front.transform.position;
-		position.y = y;
-		Vector3 vector;
-		this.front.transform.position = (vector = position);
-		float y2 = 0.51f;
-		Vector3 position2 = this.back.transform.position;
-		position2.y = y2;
-		this.back.transform.position = (vector = position2);
-		float y3 = 0.43f;
-		Vector3 position3 = base.transform.position;
-		position3.y = y3;
-		base.transform.position = (vector = position3);
+		position.y = 0.51f;
+		this.front.transform.position = position;
+		position = this.back.transform.position;
+		position.y = 0.51f;
+		this.back.transform.position = position;
+		position = base.transform.position;
+		position.y = 0.43f;
+		base.transform.position = position;
 		this.front.GetComponent<Rigidbody>().useGravity = true;
 		this.back.GetComponent<Rigidbody>().useGravity = true;
 		this.front.GetComponent<ray_hit>().enabled = true;

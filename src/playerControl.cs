@@ -16,9 +16,9 @@ public class playerControl : MonoBehaviour {
     omakeFlag = new bool[13];
     // The saved string must hold at least 13 characters or indexing throws; any character other
     // than '0' counts as collected.
-    string oD = PlayerPrefs.GetString("OMAKE");
+    string omakeData = PlayerPrefs.GetString("OMAKE");
     for (int i = 0; i < 13; i++){
-    if(oD[i] == '0'){
+    if(omakeData[i] == '0'){
     omakeFlag[i] = false;
     }else{
     omakeFlag[i] = true;
@@ -185,9 +185,8 @@ public class playerControl : MonoBehaviour {
             // Falling below y = -24 puts the player back at y = 38 and skips Move and the power
             // drain for that frame.
             if(transform.position.y < -24){
-                float X = 38;
                 Vector3 pos = transform.position;
-                pos.y = X;
+                pos.y = 38;
                 transform.position = pos;
                 moveDirection.y = 0;
                 return;
@@ -235,7 +234,7 @@ public class playerControl : MonoBehaviour {
          pause = false;}
         // Mode checks 2, 4 and 3 run even while paused.
         if(mode == 2){
-            PL.gameObject.GetComponent<Light>().enabled = false;
+            PL.GetComponent<Light>().enabled = false;
             mode = 1;
             death = true;
         }
@@ -261,22 +260,19 @@ public class playerControl : MonoBehaviour {
                 Destroy(enemy_oni);
                 oniFlag = false;faceFlag = false;
 
-                playerControl player = GetComponent<playerControl>();
                 GetComponent<culling>().bikemode = true;
                 CAM.GetComponent<Camera>().enabled = false;
                 mode = 0;
-                float Y = 6.0f;  
                 Vector3 pos = transform.position;
-                pos.y = Y;
+                pos.y = 6.0f;
                 transform.position = pos;
-                float YY = -2.0f;
                 Vector3 bikePos = bikeObj.transform.position;
-                bikePos.y = YY;
+                bikePos.y = -2.0f;
                 bikeObj.transform.position = bikePos;
                 GetComponent<AudioSource>().Stop();
                 // Turns this script off, so Update and OnGUI stop running for the player after the
                 // bike takes over.
-                player.enabled = false;
+                enabled = false;
             }
         }
     
@@ -331,7 +327,7 @@ public class playerControl : MonoBehaviour {
                     // the next drain tick uses the new battery at once.
                     if(death){
                         death = false;
-                        PL.gameObject.GetComponent<Light>().enabled = true;
+                        PL.GetComponent<Light>().enabled = true;
                         power = 1; 
                     }
                     Destroy(col.gameObject);
@@ -347,7 +343,7 @@ public class playerControl : MonoBehaviour {
                     tire = true;
                     Destroy(col.gameObject);
                     SE("SE_get_item");
-                    this.enemy_dog_human.gameObject.SendMessage("On");
+                    enemy_dog_human.SendMessage("On");
                 }
                 if(col.gameObject.name == "item_OIL"){
                     oil = true;
@@ -372,13 +368,13 @@ public class playerControl : MonoBehaviour {
                 // throws.
                 int value = UnityScript.Lang.UnityBuiltins.parseInt(col.gameObject.name);
                 omakeFlag[value] = true;
-                string People = null;
+                string omakeData = null;
                 // Rebuilds all 13 flags into a string of '0' and '1' in the same format that Start
                 // reads.
                 for(int i = 0; i < 13; i++){
-                    People += (omakeFlag[i])?"1":"0";
+                    omakeData += (omakeFlag[i])?"1":"0";
                 }
-                PlayerPrefs.SetString("OMAKE",People);
+                PlayerPrefs.SetString("OMAKE",omakeData);
                 Debug.Log(PlayerPrefs.GetString("OMAKE"));
                 Destroy(col.gameObject);
                 GetComponent<AudioSource>().PlayOneShot(SE_omake);
@@ -511,15 +507,15 @@ public class playerControl : MonoBehaviour {
         if(mode == 1){
             // The item order matches the four quarters of itemsTex: tire at u=0, gasoline 0.25,
             // oil 0.5, plug 0.75.
-            bool[] X = {tire,gasoline,oil,plug};
-            float[] Y = {0.0f,0.25f,0.5f,0.75f};
+            bool[] found = {tire,gasoline,oil,plug};
+            float[] iconU = {0.0f,0.25f,0.5f,0.75f};
             for(int i = 0; i < 4;i++){
-                if(X[i] == true){
-                    GUI.DrawTextureWithTexCoords(new Rect(10 + i*SH*0.2f, SH*1.8f, SH*0.2f,SH*0.2f),itemsTex,new Rect(Y[i],0.0f,0.25f,1.0f));
+                if(found[i] == true){
+                    GUI.DrawTextureWithTexCoords(new Rect(10 + i*SH*0.2f, SH*1.8f, SH*0.2f,SH*0.2f),itemsTex,new Rect(iconU[i],0.0f,0.25f,1.0f));
                 }
                 // Items not yet found get the check overlay on top of their icon.
-                if(X[i] == false){
-                    GUI.DrawTextureWithTexCoords(new Rect(10 + i*SH*0.2f, SH*1.8f, SH*0.2f,SH*0.2f),itemsTex,new Rect(Y[i],0.0f,0.25f,1.0f));
+                if(found[i] == false){
+                    GUI.DrawTextureWithTexCoords(new Rect(10 + i*SH*0.2f, SH*1.8f, SH*0.2f,SH*0.2f),itemsTex,new Rect(iconU[i],0.0f,0.25f,1.0f));
                     GUI.DrawTexture(new Rect(10 + i*SH*0.2f, SH*1.8f, SH*0.2f,SH*0.2f),checkTex);
                 }
             }
