@@ -156,7 +156,7 @@ public class AI_yoshie : MonoBehaviour
 		rad = rad / 180f * 3.1415925f;
 		// Sideways offset of the player in the enemy's own frame; turning 0.8 degrees per unit
 		// steers proportionally.
-		lx = (px - mx) * Mathf.Cos(0f - rad) + (py - my) * Mathf.Sin(0f - rad);
+		lx = (px - mx) * Mathf.Cos(-rad) + (py - my) * Mathf.Sin(-rad);
 		transform.Rotate(0f, lx * 0.8f, 0f);
 	}
 

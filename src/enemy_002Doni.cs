@@ -114,7 +114,7 @@ public class enemy_002Doni : MonoBehaviour
         // Converts the yaw, folded into -180..180, to radians; lx is the player's sideways offset
         // in the enemy's frame, used directly as a turn in degrees, so larger offsets turn faster.
         this.rad = this.rad / 180f * 3.1415925f;
-        this.lx = (this.px - this.mx) * Mathf.Cos(0f - this.rad) + (this.py - this.my) * Mathf.Sin(0f - this.rad);
+        this.lx = (this.px - this.mx) * Mathf.Cos(-this.rad) + (this.py - this.my) * Mathf.Sin(-this.rad);
         base.transform.Rotate(0f, this.lx, 0f);
     }
 
@@ -125,29 +125,27 @@ public class enemy_002Doni : MonoBehaviour
 		Ray ray3 = new Ray(base.transform.position, base.transform.right);
 		RaycastHit raycastHit = default(RaycastHit);
 
-		bool hitLeft = false;
-		bool hitRight = false;
 		// Layer mask 1 means only the Default layer blocks the feelers.
 		int layerMask = 1;
-		int hitFront = (Physics.Raycast(ray, out raycastHit, 2f, layerMask)) ? 1 : 0;
-		hitLeft =  (Physics.Raycast(ray2, out raycastHit, 1.4f, layerMask)) ;
-		hitRight =  (Physics.Raycast(ray3, out raycastHit, 1.4f, layerMask)) ;
-		if ((hitFront & (hitLeft ? 1 : 0)) != 0 && !hitRight)
+		bool hitFront = Physics.Raycast(ray, out raycastHit, 2f, layerMask);
+		bool hitLeft = Physics.Raycast(ray2, out raycastHit, 1.4f, layerMask);
+		bool hitRight = Physics.Raycast(ray3, out raycastHit, 1.4f, layerMask);
+		if (hitFront && hitLeft && !hitRight)
 		{
 			base.transform.Rotate(0f, 2.2f, 0f);
 		}
-		if ((hitFront & (hitRight ? 1 : 0)) != 0 && !hitLeft)
+		if (hitFront && hitRight && !hitLeft)
 		{
 			base.transform.Rotate(0f, -2.2f, 0f);
 		}
 		// A wall ahead, whether open on both sides or walled on both sides, turns by Rot, whose
 		// sign flips after CNT such turns, with CNT then re-rolled between 20 and 69.
-		if (hitFront != 0 && !hitLeft && !hitRight)
+		if (hitFront && !hitLeft && !hitRight)
 		{
 			base.transform.Rotate(0f, this.Rot, 0f);
 			this.cnt++;
 		}
-		if ((hitFront & (hitRight ? 1 : 0) & (hitLeft ? 1 : 0)) != 0)
+		if (hitFront && hitRight && hitLeft)
 		{
 			base.transform.Rotate(0f, this.Rot, 0f);
 			this.cnt++;
@@ -168,39 +166,27 @@ public class enemy_002Doni : MonoBehaviour
 	{
 		Ray ray = new Ray(base.transform.position, this.target.transform.position - base.transform.position);
 		float dist = Mathf.Sqrt((this.px - this.mx) * (this.px - this.mx) + (this.py - this.my) * (this.py - this.my));
-		int result;
+		bool result;
 		if ((dist <= 1.15f) && (Mathf.Sqrt((this.target.transform.position.y - base.transform.position.y) * (this.target.transform.position.y - base.transform.position.y)) < 0.8f))
 		{
 			UnityEngine.Application.LoadLevel("GameOver");
-			result = 0;
+			result = false;
 		}
 		else
 		{
-			RaycastHit raycastHit;
-            raycastHit = default(RaycastHit);
-            bool rayHit = Physics.Raycast(ray, out raycastHit, dist);
-			int blocked;
+			RaycastHit raycastHit = default(RaycastHit);
+			bool rayHit = Physics.Raycast(ray, out raycastHit, dist);
 			// Visibility means the ray hits nothing or the hit lies within 1 unit of the player's
 			// flat distance.
 			if (!rayHit || dist - Mathf.Sqrt((mx - raycastHit.point.x) * (mx - raycastHit.point.x) + (my - raycastHit.point.z) * (my - raycastHit.point.z)) < 1.0)
 			{
-				blocked = 0;
+				result = false;
 			}
 			else
 			{
-				blocked = 1;
+				result = true;
 			}
-			int hit;
-			if (blocked == 0)
-			{
-				hit = 0;
-			}
-			else
-			{
-				hit = 1;
-			}
-			result = hit;
 		}
-		return result != 0;
+		return result;
 	}
 }

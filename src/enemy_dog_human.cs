@@ -201,10 +201,7 @@ public class enemy_dog_human : MonoBehaviour
 	public virtual void ReBoot()
 	{
 		base.transform.position = new Vector3(40.8f, 2f, -20.4f);
-		Vector3 euler = new Vector3(0f, 90f, 0f);
-		Quaternion quaternion = base.transform.rotation;
-		quaternion.eulerAngles = euler;
-		base.transform.rotation = quaternion;
+		base.transform.eulerAngles = new Vector3(0f, 90f, 0f);
 		base.gameObject.GetComponent<Animation>().Play("dash");
 		this.timer = 0f;
 	}
@@ -217,7 +214,7 @@ public class enemy_dog_human : MonoBehaviour
             this.rad -= 360f;
         }
         this.rad = this.rad / 180f * 3.1415925f;
-        this.lx = (this.px - this.mx) * Mathf.Cos(0f - this.rad) + (this.py - this.my) * Mathf.Sin(0f - this.rad);
+        this.lx = (this.px - this.mx) * Mathf.Cos(-this.rad) + (this.py - this.my) * Mathf.Sin(-this.rad);
         base.transform.Rotate(0f, this.lx * 1.4f, 0f);
     }
 
@@ -230,12 +227,9 @@ public class enemy_dog_human : MonoBehaviour
 		Ray ray3 = new Ray(base.transform.position, base.transform.right + base.transform.forward * 0.6f);
 		RaycastHit raycastHit = default(RaycastHit);
 
-		bool hitFront = false;
-		bool hitLeft = false;
-		bool hitRight = false;
-		hitFront =  (Physics.Raycast(ray, out raycastHit, 1.44f, 1)) ;
-		hitLeft =Physics.Raycast(ray2, out raycastHit, 1.6f, 1)  ;
-		hitRight = Physics.Raycast(ray3, out raycastHit, 1.6f, 1);
+		bool hitFront = Physics.Raycast(ray, out raycastHit, 1.44f, 1);
+		bool hitLeft = Physics.Raycast(ray2, out raycastHit, 1.6f, 1);
+		bool hitRight = Physics.Raycast(ray3, out raycastHit, 1.6f, 1);
 		Debug.DrawRay(base.transform.position, base.transform.forward * 1.44f);
 		Debug.DrawRay(base.transform.position, (-base.transform.right + base.transform.forward * 0.6f) * 1.6f);
 		Debug.DrawRay(base.transform.position, (base.transform.right + base.transform.forward * 0.6f) * 1.6f);
@@ -294,17 +288,17 @@ public class enemy_dog_human : MonoBehaviour
         }
         RaycastHit raycastHit = default(RaycastHit);
 		bool hit = Physics.Raycast(ray, out raycastHit, dist);
-		int result;
+		bool result;
 		// Sight is granted when the ray hits nothing or the hit point lies within 0.6 of the
 		// player's flat distance, a tighter margin than enemy_002Doni uses.
 		if (!hit || dist - Mathf.Sqrt((this.mx - raycastHit.point.x) * (this.mx - raycastHit.point.x) + (this.my - raycastHit.point.z) * (this.my - raycastHit.point.z)) < 0.6)
 		{
-			result = 0;
+			result = false;
 		}
 		else
 		{
-			result = 1;
+			result = true;
 		}
-		return result != 0;
+		return result;
 	}
 }

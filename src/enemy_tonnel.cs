@@ -114,10 +114,10 @@ public class enemy_tonnel : MonoBehaviour
 			this.py = this.target.transform.position.z;
 			this.mx = base.transform.position.x;
 			this.my = base.transform.position.z;
-			CharacterController component = base.GetComponent<CharacterController>();
+			CharacterController characterController = base.GetComponent<CharacterController>();
 			// Forward speed is only refreshed on the ground; in the air the old horizontal motion
 			// is kept while gravity keeps adding.
-			if (component.isGrounded)
+			if (characterController.isGrounded)
 			{
 				this.moveDirection = base.transform.TransformDirection(new Vector3(0f, 0f, 1f));
 				this.moveDirection *= this.speed;
@@ -142,7 +142,7 @@ public class enemy_tonnel : MonoBehaviour
 				this.Look();
 				this.cnt = 0;
 			}
-			component.Move(this.moveDirection * Time.deltaTime);
+			characterController.Move(this.moveDirection * Time.deltaTime);
 		}
 	}
 
@@ -190,29 +190,27 @@ public class enemy_tonnel : MonoBehaviour
 		Ray ray2 = new Ray(base.transform.position, -base.transform.right);
 		Ray ray3 = new Ray(base.transform.position, base.transform.right);
 		RaycastHit raycastHit = default(RaycastHit);
-		bool flag = false;
-		bool flag2 = false;
 		// Layer mask 1 limits these probes to the Default layer; forward reaches 1.4, the sides
 		// 1.2.
-		int num = Physics.Raycast(ray, out raycastHit, 1.4f, 1) ? 1 : 0;
-		flag = (Physics.Raycast(ray2, out raycastHit, 1.2f, 1) ? 1 : 0) != 0;
-		flag2 = (Physics.Raycast(ray3, out raycastHit, 1.2f, 1) ? 1 : 0) != 0;
-		if (num != 0 && flag && !flag2)
+		bool hitFront = Physics.Raycast(ray, out raycastHit, 1.4f, 1);
+		bool hitLeft = Physics.Raycast(ray2, out raycastHit, 1.2f, 1);
+		bool hitRight = Physics.Raycast(ray3, out raycastHit, 1.2f, 1);
+		if (hitFront && hitLeft && !hitRight)
 		{
 			base.transform.Rotate(0f, 2.2f, 0f);
 		}
-		if (num != 0 && flag2 && !flag)
+		if (hitFront && hitRight && !hitLeft)
 		{
 			base.transform.Rotate(0f, -2.2f, 0f);
 		}
 		// Blocked ahead with both sides open or both closed: turn by Rot and count frames,
 		// flipping direction after CNT such frames so it does not circle forever.
-		if (num != 0 && !flag && !flag2)
+		if (hitFront && !hitLeft && !hitRight)
 		{
 			base.transform.Rotate(0f, this.Rot, 0f);
 			this.cnt++;
 		}
-		if (num != 0 && flag2 && flag)
+		if (hitFront && hitRight && hitLeft)
 		{
 			base.transform.Rotate(0f, this.Rot, 0f);
 			this.cnt++;
@@ -272,40 +270,22 @@ public class enemy_tonnel : MonoBehaviour
 	{
 		Ray ray = new Ray(base.transform.position, this.target.transform.position - base.transform.position);
 		// Distance uses only x and z, read from the values cached in Update this frame.
-		float num = Mathf.Sqrt((this.px - this.mx) * (this.px - this.mx) + (this.py - this.my) * (this.py - this.my));
-		int result;
-		if (num <= 0.82f && Mathf.Sqrt((this.target.transform.position.y - base.transform.position.y) * (this.target.transform.position.y - base.transform.position.y)) < 0.8f)
+		float dist = Mathf.Sqrt((this.px - this.mx) * (this.px - this.mx) + (this.py - this.my) * (this.py - this.my));
+		bool result;
+		if (dist <= 0.82f && Mathf.Sqrt((this.target.transform.position.y - base.transform.position.y) * (this.target.transform.position.y - base.transform.position.y)) < 0.8f)
 		{
 			Application.LoadLevel("GameOver");
-			result = 0;
+			result = false;
 		}
 		else
 		{
 			RaycastHit raycastHit = default(RaycastHit);
-			bool hit = UnityEngine.Physics.Raycast(ray, out raycastHit, num);
-			int num2;
+			bool hit = Physics.Raycast(ray, out raycastHit, dist);
 			// Blocked when the first hit is at least 1 unit short of the player; with no hit
 			// the line is clear.
-			if (hit && num - Mathf.Sqrt((this.mx - raycastHit.point.x) * (this.mx - raycastHit.point.x) + (this.my - raycastHit.point.z) * (this.my - raycastHit.point.z)) >= 1f)
-			{
-				num2 = 1;
-			}
-			else
-			{
-				num2 = 0;
-			}
-			int result2;
-			if (num2 == 0)
-			{
-				result2 = 0;
-			}
-			else
-			{
-				result2 = 1;
-			}
-			result = result2;
+			result = hit && dist - Mathf.Sqrt((this.mx - raycastHit.point.x) * (this.mx - raycastHit.point.x) + (this.my - raycastHit.point.z) * (this.my - raycastHit.point.z)) >= 1f;
 		}
-		return (byte)result != 0;
+		return result;
 	}
 
 	/// <summary>
