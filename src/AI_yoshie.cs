@@ -123,20 +123,19 @@ public class AI_yoshie : MonoBehaviour
 			{
 				// Picks the respawn point farthest from the player; the same distances are
 				// recomputed, so equality matches.
-				float num = 0f;
-				foreach (Vector3 rPO in RPOS)
+				float farthest = 0f;
+				foreach (Vector3 point in RPOS)
 				{
-					if (!(Vector3.Distance(rPO, player.transform.position) <= num))
+					if (Vector3.Distance(point, player.transform.position) > farthest)
 					{
-						num = Vector3.Distance(rPO, player.transform.position);
+						farthest = Vector3.Distance(point, player.transform.position);
 					}
 				}
-				Vector3[] rPOS = RPOS;
-				foreach (Vector3 vector in rPOS)
+				foreach (Vector3 point in RPOS)
 				{
-					if (Vector3.Distance(vector, player.transform.position) == num)
+					if (Vector3.Distance(point, player.transform.position) == farthest)
 					{
-						transform.position = vector;
+						transform.position = point;
 						flag = true;
 						return;
 					}
@@ -178,9 +177,9 @@ public class AI_yoshie : MonoBehaviour
 		// side-stepping.
 		if (!(timer_chkPos < 0.2f))
 		{
-			float num = Mathf.Sqrt((old_pos.x - mx) * (old_pos.x - mx) + (old_pos.z - my) * (old_pos.z - my));
+			float moved = Mathf.Sqrt((old_pos.x - mx) * (old_pos.x - mx) + (old_pos.z - my) * (old_pos.z - my));
 			timer_chkPos = 0f;
-			Debug.Log(num);
+			Debug.Log(moved);
 			Debug.DrawLine(old_pos, new Vector3(old_pos.x, old_pos.y + 1f, old_pos.z));
 			// A clear line to the player ends side-stepping and resets its timing.
 			if (!CheckRayHit())
@@ -190,7 +189,7 @@ public class AI_yoshie : MonoBehaviour
 				rndm_time = 2f;
 				x_speed = 0f;
 			}
-			if (!(num >= 0.4f))
+			if (moved < 0.4f)
 			{
 				rndmFlag = true;
 				T += Time.deltaTime;
@@ -268,11 +267,11 @@ public class AI_yoshie : MonoBehaviour
 	public virtual bool CheckRayHit()
 	{
 		Ray ray = new Ray(transform.position, player.transform.position - transform.position);
-		float num = Mathf.Sqrt((px - mx) * (px - mx) + (py - my) * (py - my));
+		float dist = Mathf.Sqrt((px - mx) * (px - mx) + (py - my) * (py - my));
 		bool result;
 		// Within 1.08 units horizontally and under 0.79 vertically counts as contact and ends the
 		// game.
-		if (!(num > 1.08f) && !(Mathf.Sqrt((player.transform.position.y - transform.position.y) * (player.transform.position.y - transform.position.y)) >= 0.79f))
+		if (!(dist > 1.08f) && !(Mathf.Sqrt((player.transform.position.y - transform.position.y) * (player.transform.position.y - transform.position.y)) >= 0.79f))
 		{
 			Application.LoadLevel("GameOver");
 			result = false;
@@ -280,10 +279,10 @@ public class AI_yoshie : MonoBehaviour
 		else
 		{
 			RaycastHit hitInfo = default(RaycastHit);
-			bool hit = Physics.Raycast(ray, out hitInfo, num);
+			bool hit = Physics.Raycast(ray, out hitInfo, dist);
 			// True when the first hit lies at least 1 unit short of the player, meaning the view
 			// is blocked; with no hit the view is clear.
-			result = hit && num - Mathf.Sqrt((mx - hitInfo.point.x) * (mx - hitInfo.point.x) + (my - hitInfo.point.z) * (my - hitInfo.point.z)) >= 1f;
+			result = hit && dist - Mathf.Sqrt((mx - hitInfo.point.x) * (mx - hitInfo.point.x) + (my - hitInfo.point.z) * (my - hitInfo.point.z)) >= 1f;
 		}
 		return result;
 	}

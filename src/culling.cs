@@ -137,10 +137,8 @@ public class culling : MonoBehaviour
 	/// </summary>
 	public virtual void Start()
 	{
-		GameObject[] gameObjectsWithTag = GameObject.FindGameObjectsWithTag("nearObj");
-		int index = 0;
-		GameObject[] objects = gameObjectsWithTag;
-		for (int length = objects.Length; index < length; index++)
+		GameObject[] objects = GameObject.FindGameObjectsWithTag("nearObj");
+		for (int index = 0; index < objects.Length; index++)
 		{
 			switch (objects[index].name)
 			{
@@ -408,10 +406,8 @@ public class culling : MonoBehaviour
 	/// </summary>
 	public virtual void searchInst(string TAG)
 	{
-		GameObject[] gameObjectsWithTag = GameObject.FindGameObjectsWithTag(TAG);
-		int index = 0;
-		GameObject[] objects = gameObjectsWithTag;
-		for (int length = objects.Length; index < length; index++)
+		GameObject[] objects = GameObject.FindGameObjectsWithTag(TAG);
+		for (int index = 0; index < objects.Length; index++)
 		{
 			if (!(Vector3.Distance(this.myPos, objects[index].transform.position) <= this.MAX_DIST))
 			{
